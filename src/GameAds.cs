@@ -1,0 +1,10 @@
+using UnityEngine;
+using ChartboostSDK;
+
+public class GameAds : MonoBehaviour
+{
+    void Start()
+    {
+        Chartboost.showInterstitial(CBLocation.Default);
+    }
+}

@@ -1,0 +1,42 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ScreenFader : MonoBehaviour {
+    public float fadeSpeed = 1.5f;
+    public float showLogoDelay = 5f;
+    public string nextLevelName;
+
+    private Image image;
+    /// <summary>
+    /// Both colours are white and differ only in alpha, so the image fades between transparent and
+    /// opaque.
+    /// </summary>
+    private Color32 colorWhite = new Color32(255, 255, 255, 0);
+    private Color32 colorBlack = new Color32(255, 255, 255, 255);
+    bool up = true;
+
+    void Awake() {
+        image = GetComponent<Image>();
+        image.color = colorWhite;
+        Invoke("ShowLogo", showLogoDelay);
+    }    
+
+    void ShowLogo() {
+        up = false;
+    }
+
+    void Update() {
+        if(up) {
+            // The lerp factor grows with Time.time, so after 1/fadeSpeed seconds (about 0.67 s at
+            // 1.5) it reaches 1 and snaps to the target.
+            image.color = Color32.Lerp(image.color, colorBlack, fadeSpeed * Time.time);
+        } else {
+            image.color = Color32.Lerp(image.color, colorWhite, fadeSpeed * Time.time);
+
+            // Loads only during fade-out, once alpha is nearly zero and a name is set.
+            if(image.color.a <= 0.01f && nextLevelName != null && !nextLevelName.Equals(string.Empty)) {
+                Application.LoadLevel(nextLevelName);
+            }
+        }
+    }
+}
