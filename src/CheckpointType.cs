@@ -1,0 +1,4 @@
+public enum CheckpointType {
+	Checkpoint,
+	FinishLine
+}

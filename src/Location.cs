@@ -1,0 +1,9 @@
+public enum Location {
+	MainMenu,
+	Garage,
+	Preview,
+	Pause,
+	MissionEnd,
+	Quit,
+	MoreGames
+}

@@ -1,0 +1,5 @@
+public enum SizeBy
+{
+    Width,
+    Height
+}
