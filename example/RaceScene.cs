@@ -5,12 +5,14 @@ using UnityEngine.UI;
 /// The objects a race level holds, fields set as the inspector would: MAIN with GameController,
 /// GUIController and PlayerMoney and its GUI, the track with its checkpoints and finish line (the
 /// finish at z = 0, checkpoint i at z = 10 (i + 1)), PositionSystem, the player's cars and rivals.
+/// The example plays a race in it; the tests build it too.
 /// </summary>
 public sealed class RaceScene
 {
     public readonly GameObject main;
     public readonly GameController game;
     public readonly GUIController gui;
+    public readonly ToggleControls controls;
     public readonly Transform startPoint;
     public readonly Transform[] checkpoints;
     public readonly Transform finish;
@@ -36,6 +38,12 @@ public sealed class RaceScene
         gui.playerLoseGUI = Ui("PlayerLoseGUI", canvas, false);
         gui.playerWinGUI = Ui("PlayerWinGUI", canvas, false);
         gui.pauseGUI = Ui("PauseGUI", canvas, false);
+        GameObject chooser = new GameObject("ToggleControls", typeof(ToggleControls));
+        chooser.transform.SetParent(gui.selectControl.transform, false);
+        controls = chooser.GetComponent<ToggleControls>();
+        controls.toggleGSensor = Toggle("ToggleGSensor", chooser);
+        controls.toggleArrows = Toggle("ToggleArrows", chooser);
+        controls.toggleWheel = Toggle("ToggleWheel", chooser);
         gui.floatingMessages = Message<FloatingMessages>("FloatingMessage");
         gui.expandingMessages = Message<ExpandingMessages>("ExpandingMessage");
 
@@ -83,6 +91,13 @@ public sealed class RaceScene
         GameObject g = new GameObject(name, typeof(RectTransform), typeof(Text));
         g.transform.SetParent(canvas.transform, false);
         g.SetActive(active);
+        return g;
+    }
+
+    static GameObject Toggle(string name, GameObject chooser)
+    {
+        GameObject g = new GameObject(name, typeof(RectTransform), typeof(Toggle));
+        g.transform.SetParent(chooser.transform, false);
         return g;
     }
 
