@@ -8,6 +8,8 @@ public class GarageController : MonoBehaviour {
 	public GameObject carSelectedLbl;
 	public GameObject carSelectBtn;
 	
+	public int freeCoinsAmount;
+	
 	private int curCarIndex;
 	private int selCarIndex;
 	
@@ -24,7 +26,7 @@ public class GarageController : MonoBehaviour {
 	}
 	
 	public void FreeCoinsReward() {
-		
+		GetComponent<PlayerMoney>().AddMoney(freeCoinsAmount, true);
 	}
 	
 	///////////////////////////////
