@@ -1,6 +1,6 @@
 // Stand-in for the Chartboost ad network's Unity SDK (ChartboostSDK). No network here: the host sets
 // hasAds for whether it has an ad to give (off at first), closes or clicks a shown interstitial, and
-// reads what was shown.
+// reads what was shown. As the SDK answers from its own side, the events of a call come a frame later.
 using System;
 using System.Collections.Generic;
 
@@ -24,6 +24,7 @@ namespace ChartboostSDK
         public static readonly List<string> shown = new List<string>();
         static readonly HashSet<CBLocation> cachedRewarded = new HashSet<CBLocation>();
         static CBLocation open;
+        static readonly List<Action> pending = new List<Action>();
 
         public static event Action<CBLocation> didDisplayInterstitial;
         public static event Action<CBLocation> didCloseInterstitial;
@@ -37,12 +38,20 @@ namespace ChartboostSDK
             {
                 open = location;
                 shown.Add("interstitial " + location);
-                if (didDisplayInterstitial != null) didDisplayInterstitial(location);
+                pending.Add(() => { if (didDisplayInterstitial != null) didDisplayInterstitial(location); });
             }
-            else if (didFailToLoadInterstitial != null)
+            else
             {
-                didFailToLoadInterstitial(location, CBImpressionError.NoAdFound);
+                pending.Add(() => { if (didFailToLoadInterstitial != null) didFailToLoadInterstitial(location, CBImpressionError.NoAdFound); });
             }
+        }
+
+        /// <summary>Raises the events of the calls made before this frame.</summary>
+        internal static void Deliver()
+        {
+            Action[] due = pending.ToArray();
+            pending.Clear();
+            foreach (Action raise in due) raise();
         }
 
         /// <summary>The host closes the interstitial on screen.</summary>
@@ -80,7 +89,7 @@ namespace ChartboostSDK
         {
             if (!cachedRewarded.Remove(location)) return;
             shown.Add("rewarded " + location);
-            if (didCompleteRewardedVideo != null) didCompleteRewardedVideo(location, 1);
+            pending.Add(() => { if (didCompleteRewardedVideo != null) didCompleteRewardedVideo(location, 1); });
         }
 
         internal static void Reset()
@@ -88,6 +97,7 @@ namespace ChartboostSDK
             hasAds = false;
             shown.Clear();
             cachedRewarded.Clear();
+            pending.Clear();
             didDisplayInterstitial = null;
             didCloseInterstitial = null;
             didClickInterstitial = null;

@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine (UnityEngine): the host's part, which Unity itself plays. A run builds
 // a scene's objects, sets their fields as the inspector would, then steps frames: pending Awake and
 // OnEnable, Start, FixedUpdate, Update, due invokes and coroutines, end-of-frame destroys and a
-// pending level load. It also records what the engine was asked to do outside the game.
+// pending level load; Chartboost's answers come at the start of a frame. It also records what the
+// engine was asked to do outside the game.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -32,6 +33,7 @@ namespace UnityEngine
             Time.deltaTime = seconds * Time.timeScale;
             Time.time += Time.deltaTime;
             Time.timeSinceLevelLoad += Time.deltaTime;
+            Chartboost.Deliver();
             for (List<MonoBehaviour> pending = Scripts(s => !s.awoken); pending.Count > 0; pending = Scripts(s => !s.awoken))
             {
                 foreach (MonoBehaviour s in pending)

@@ -132,7 +132,10 @@ public class FlowTests : SceneTest
         Assert.Empty(Chartboost.shown);
         Run(1.1f);
         foreach (Location loc in new[] { Location.Pause, Location.Preview, Location.Garage, Location.MissionEnd })
+        {
             ads.ShowAds(loc);
+            Host.Step(0.02f);
+        }
         Assert.Single(Chartboost.shown);
         Run(1.1f);
         ads.ShowAds(Location.MissionEnd);
@@ -149,7 +152,7 @@ public class FlowTests : SceneTest
         Assert.Equal(1, Advertisement.shown);
         Assert.Single(Chartboost.shown);
         AdColony.hasAds = Advertisement.hasAds = Chartboost.hasAds = false;
-        for (int i = 0; i < 3; i++) ads.ShowAds(Location.MainMenu);
+        for (int i = 0; i < 3; i++, Host.Step(0.02f)) ads.ShowAds(Location.MainMenu);
         AdColony.hasAds = Advertisement.hasAds = Chartboost.hasAds = true;
         ads.ShowAds(Location.MainMenu);
         Assert.Equal(1, Advertisement.shown);

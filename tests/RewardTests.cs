@@ -31,6 +31,7 @@ public class RewardTests : SceneTest
         Assert.Equal(0, PlayerPrefs.GetInt("money"));
 
         Assert.True(ads.ShowAdsReward());
+        Host.Step(0.02f);
         Assert.Equal(50, PlayerPrefs.GetInt("money"));
         Assert.Equal(Utilities.Md5Sum("50"), PlayerPrefs.GetString(Utilities.moneyVerifyField));
         Assert.True(main.GetComponent<AudioSource>().isPlaying);
