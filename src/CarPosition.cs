@@ -40,7 +40,8 @@ public class CarPosition : MonoBehaviour {
 	}
 	
 	public void LookAtCheckpoint() {
-		myTransform.LookAt( checkpoints[curCheckpointNum].position );
+		if (curCheckpointNum < checkpoints.Length)
+			myTransform.LookAt( checkpoints[curCheckpointNum].position );
 	}
 	
 }

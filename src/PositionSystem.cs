@@ -108,8 +108,10 @@ public class PositionSystem : MonoBehaviour {
             for(int j = 0; j < carDist.Length; j++) {
                 // Matches sorted distances back to cars by value; the smallest gets position 1.
                 // Example: distances 30, 10, 20 give positions 3, 1, 2.
+                // A matched car is taken out (distances are never negative), so equal ones each get a place.
                 if(dist[pos] == carDist[j]) {
                     car[j].GetComponent<CarPosition>().SetPosition(pos + 1, car.Length);
+                    carDist[j] = -1f;
                     break;
                 }
             }            

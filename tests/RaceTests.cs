@@ -122,6 +122,11 @@ public class RaceTests : SceneTest
         Touch(scene.checkpoints[0], scene.rivals[0]);
         Run(0.5f);
         Assert.Equal("2 /2", Text(scene.gui.pos));
+        // Past their last checkpoint both tie at distance 0; each car still gets a place of its own.
+        scene.cars[0].GetComponent<CarPosition>().curCheckpointNum = 4;
+        scene.rivals[0].GetComponent<CarPosition>().curCheckpointNum = 4;
+        Run(0.5f);
+        Assert.Equal("1 /2", Text(scene.gui.pos));
     }
 
     [Fact]
@@ -232,6 +237,11 @@ public class RaceTests : SceneTest
         Assert.True(shadow.activeSelf && car.position.y == 1f);
         Vector3 ahead = car.TransformDirection(new Vector3(0f, 0f, 1f));
         Assert.True(ahead.x < -0.6f && ahead.z > 0.6f && car.up.y > 0.9f);
+        // Past the last checkpoint there is none to face; the reset still puts the shadow back.
+        car.GetComponent<CarPosition>().curCheckpointNum = 4;
+        roof.SendMessage("OnTriggerEnter", road);
+        Run(3.02f);
+        Assert.True(shadow.activeSelf);
     }
 
     [Fact]
