@@ -9,11 +9,6 @@ using Xunit;
 // Start-up, logo, menus, level select, previews and the ads through them (J1-3, 5-7, 11, 22, 27).
 public class FlowTests : SceneTest
 {
-    static T New<T>(string name) where T : Component
-    {
-        return Make(name, null, typeof(T)).GetComponent<T>();
-    }
-
     static void Loads(string level)
     {
         Assert.Equal(level, Application.loadedLevelName);
@@ -22,7 +17,7 @@ public class FlowTests : SceneTest
     // The start scene's AdsManager, every placement on, after one frame.
     static AdsManager Ads(Market market = Market.GooglePlay, float delay = 0f, string next = null)
     {
-        AdsManager a = New<AdsManager>("AdsManager");
+        AdsManager a = Add<AdsManager>("AdsManager");
         a.market = market;
         a.adcolonyAppId_GP = "gp";
         a.adcolonyZone_GP = "zgp";
@@ -39,7 +34,7 @@ public class FlowTests : SceneTest
 
     static MainMenuController Menu(string link)
     {
-        MainMenuController m = New<MainMenuController>("MainMenu");
+        MainMenuController m = Add<MainMenuController>("MainMenu");
         m.menuGuiElements = new[] { Make("Buttons", null) };
         m.loadingGuiElements = new[] { Make("Loading", null) };
         m.loadingGuiElements[0].SetActive(false);
@@ -55,9 +50,9 @@ public class FlowTests : SceneTest
     [Fact]
     public void StartUpLoadsTheMenuAtTheFirstCheckOnceBothAdObjectsAreReady()
     {
-        New<InitSceneController>("Init");
-        New<UnityAdis>("UnityAdis").initUnityAds = true;
-        New<AdcolonyAdis>("AdcolonyAdis");
+        Add<InitSceneController>("Init");
+        Add<UnityAdis>("UnityAdis").initUnityAds = true;
+        Add<AdcolonyAdis>("AdcolonyAdis");
         Run(0.96f);
         Loads("");
         Run(0.2f);
@@ -67,8 +62,8 @@ public class FlowTests : SceneTest
     [Fact]
     public void StartUpWithAnAdObjectMissingWarnsAndLoadsTheMenuAfterTheWait()
     {
-        New<InitSceneController>("Init").waitForAds = 3f;
-        New<UnityAdis>("UnityAdis").initUnityAds = true;
+        Add<InitSceneController>("Init").waitForAds = 3f;
+        Add<UnityAdis>("UnityAdis").initUnityAds = true;
         Run(2.9f);
         Loads("");
         Run(0.2f);
@@ -115,8 +110,8 @@ public class FlowTests : SceneTest
         Assert.False(Ads());
         Assert.Same(ads, AdsManager.Instance);
         Loads("logo");
-        New<AdsRunAtStart>("MenuAds").loc = Location.MainMenu;
-        New<GameAds>("GameAds");
+        Add<AdsRunAtStart>("MenuAds").loc = Location.MainMenu;
+        Add<GameAds>("GameAds");
         Host.Step(0.02f);
         Assert.Equal(new[] { "zgp" }, AdColony.shown);
         Assert.Equal(new[] { "interstitial Default" }, Chartboost.shown);
@@ -200,10 +195,10 @@ public class FlowTests : SceneTest
         Chartboost.hasAds = true;
         Ads();
         PlayerPrefs.SetString("playerLevel", "level2");
-        LevelLoader loader = New<LevelLoader>("PreviewSceneController");
+        LevelLoader loader = Add<LevelLoader>("PreviewSceneController");
         loader.readLevelFromPrefs = true;
         loader.levelName = "level1";
-        New<AdsRunAtStart>("PreviewAds").loc = Location.Preview;
+        Add<AdsRunAtStart>("PreviewAds").loc = Location.Preview;
         Run(6f);
         Loads("");
         Chartboost.CloseInterstitial();
@@ -215,7 +210,7 @@ public class FlowTests : SceneTest
     public void PreviewLoaderWithoutAnAdLoadsItsOwnNameAfterFiveSeconds()
     {
         PlayerPrefs.SetString("playerLevel", "level2");
-        New<LevelLoader>("PreviewSceneController").levelName = "level1";
+        Add<LevelLoader>("PreviewSceneController").levelName = "level1";
         Run(4.9f);
         Loads("");
         Run(0.2f);
@@ -227,9 +222,9 @@ public class FlowTests : SceneTest
     {
         Chartboost.hasAds = true;
         PlayerPrefs.SetInt("playerLevel", 1);
-        GUIText label = New<GUIText>("LevelLabel");
-        New<GUIText>("LoadingLabel");
-        PreviewSceneController p = New<PreviewSceneController>("Preview");
+        GUIText label = Add<GUIText>("LevelLabel");
+        Add<GUIText>("LoadingLabel");
+        PreviewSceneController p = Add<PreviewSceneController>("Preview");
         p.levels = new[] { "l1", "l2", "l3" };
         p.waitForAds = 2f;
         Run(3f);
@@ -247,8 +242,8 @@ public class FlowTests : SceneTest
     public void OldPreviewAtTheLastEntrySaysComingSoonAndStepsTheSavedLevelBack()
     {
         PlayerPrefs.SetInt("playerLevel", 2);
-        GUIText loading = New<GUIText>("LoadingLabel");
-        New<PreviewSceneController>("Preview").levels = new[] { "l1", "l2", "soon" };
+        GUIText loading = Add<GUIText>("LoadingLabel");
+        Add<PreviewSceneController>("Preview").levels = new[] { "l1", "l2", "soon" };
         Run(5.1f);
         Assert.Equal("Coming Soon ...", loading.text);
         Assert.Equal(1, PlayerPrefs.GetInt("playerLevel"));
@@ -296,7 +291,7 @@ public class FlowTests : SceneTest
     public void LevelSelectOpensTheFirstAndSavedLevelsAndLoadsThePick()
     {
         PlayerPrefs.SetInt("level_b_unlocked", 0);
-        SelectLevel s = New<SelectLevel>("SelectLevel");
+        SelectLevel s = Add<SelectLevel>("SelectLevel");
         s.loadingLbl = Make("Loading", null);
         s.level = new[] { "a", "b", "c" }.Select(n => new SelectLevel.LevelsDefs { name = n, btn = Make(n, null, typeof(Button)), locker = Make(n + "Lock", null) }).ToArray();
         Host.Step(0.02f);
@@ -314,7 +309,7 @@ public class FlowTests : SceneTest
     public void UnityAdsObjectShowsAtStartAndQuitsASecondLater()
     {
         Advertisement.hasAds = true;
-        UnityAdis u = New<UnityAdis>("UnityAdis");
+        UnityAdis u = Add<UnityAdis>("UnityAdis");
         u.initUnityAds = u.showAdsImmediately = u.exitFromGameAfterShow = true;
         u.GameId = "g";
         Host.Step(0.02f);
@@ -328,7 +323,7 @@ public class FlowTests : SceneTest
     [Fact]
     public void UnityAdsObjectShowsWithoutQuittingOrQuitsAtOnceWithNoAdReady()
     {
-        UnityAdis u = New<UnityAdis>("UnityAdis");
+        UnityAdis u = Add<UnityAdis>("UnityAdis");
         u.initUnityAds = true;
         u.GameId = "g";
         Host.Step(0.02f);
@@ -346,11 +341,11 @@ public class FlowTests : SceneTest
     [Fact]
     public void GlobalObjectOutlivesLoadsAndALaterOneIsDestroyed()
     {
-        GlobalObject first = New<GlobalObject>("Global");
+        GlobalObject first = Add<GlobalObject>("Global");
         Host.Step(0.02f);
         Application.LoadLevel("menu");
         Host.Step(0.02f);
-        GlobalObject later = New<GlobalObject>("Global");
+        GlobalObject later = Add<GlobalObject>("Global");
         Host.Step(0.02f);
         Assert.True(first);
         Assert.False(later);

@@ -5,11 +5,6 @@ using Xunit;
 
 public class GuiTests : SceneTest
 {
-    static T Add<T>(string name, Transform parent = null) where T : Component
-    {
-        return Make(name, parent, typeof(T)).GetComponent<T>();
-    }
-
     static void Click(Component button)
     {
         button.SendMessage("OnMouseDown");

@@ -21,6 +21,12 @@ public abstract class SceneTest
         return g;
     }
 
+    /// <summary>A new scene object holding one component, which it returns.</summary>
+    protected static T Add<T>(string name, Transform parent = null) where T : Component
+    {
+        return Make(name, parent, typeof(T)).GetComponent<T>();
+    }
+
     /// <summary>Steps frames of 0.02 s until the given time has passed.</summary>
     protected static void Run(float seconds)
     {
