@@ -27,11 +27,9 @@ public class ScreenFader : MonoBehaviour {
 
     void Update() {
         if(up) {
-            // The lerp factor grows with Time.time, so after 1/fadeSpeed seconds (about 0.67 s at
-            // 1.5) it reaches 1 and snaps to the target.
-            image.color = Color32.Lerp(image.color, colorBlack, fadeSpeed * Time.time);
+            image.color = Color.Lerp(image.color, colorBlack, fadeSpeed * Time.deltaTime);
         } else {
-            image.color = Color32.Lerp(image.color, colorWhite, fadeSpeed * Time.time);
+            image.color = Color.Lerp(image.color, colorWhite, fadeSpeed * Time.deltaTime);
 
             // Loads only during fade-out, once alpha is nearly zero and a name is set.
             if(image.color.a <= 0.01f && nextLevelName != null && !nextLevelName.Equals(string.Empty)) {

@@ -129,6 +129,13 @@ namespace UnityEngine
         {
             get { return new Color(1f, 0f, 0f, 1f); }
         }
+
+        /// <summary>t is clamped to 0..1.</summary>
+        public static Color Lerp(Color a, Color b, float t)
+        {
+            t = Math.Max(0f, Math.Min(1f, t));
+            return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
+        }
     }
 
     public struct Color32

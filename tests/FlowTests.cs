@@ -75,16 +75,16 @@ public class FlowTests : SceneTest
     public void LogoFadesInThenOutAndLoadsTheNextScene()
     {
         ScreenFader f = Make("Fader", null, typeof(Image), typeof(ScreenFader)).GetComponent<ScreenFader>();
-        f.showLogoDelay = 2f;
+        f.showLogoDelay = 4f;
         f.nextLevelName = "menu";
         Image image = f.GetComponent<Image>();
         Host.Step(0.02f);
         Assert.True(image.color.a < 0.1f);
-        Run(1.9f);
-        Assert.Equal(1f, image.color.a);
+        Run(3.9f);
+        Assert.True(image.color.a > 0.99f);
         Loads("");
-        Run(0.2f);
-        Assert.Equal(0f, image.color.a);
+        Run(3.2f);
+        Assert.True(image.color.a <= 0.01f);
         Loads("menu");
     }
 
@@ -94,8 +94,8 @@ public class FlowTests : SceneTest
         ScreenFader f = Make("Fader", null, typeof(Image), typeof(ScreenFader)).GetComponent<ScreenFader>();
         f.showLogoDelay = 1f;
         f.nextLevelName = "";
-        Run(2f);
-        Assert.Equal(0f, f.GetComponent<Image>().color.a);
+        Run(5f);
+        Assert.True(f.GetComponent<Image>().color.a <= 0.01f);
         Assert.True(f);
     }
 
