@@ -150,18 +150,6 @@ namespace UnityEngine
             this.a = a;
         }
 
-        /// <summary>t is clamped to 0..1.</summary>
-        public static Color32 Lerp(Color32 a, Color32 b, float t)
-        {
-            t = Math.Max(0f, Math.Min(1f, t));
-            return new Color32(Mix(a.r, b.r, t), Mix(a.g, b.g, t), Mix(a.b, b.b, t), Mix(a.a, b.a, t));
-        }
-
-        static byte Mix(byte from, byte to, float t)
-        {
-            return (byte)(from + (to - from) * t);
-        }
-
         public static implicit operator Color(Color32 c)
         {
             return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
