@@ -17,11 +17,11 @@ public class GUIAspectRatioScale : MonoBehaviour
             float p = sizePercent * 0.01f;
             if (sizeBy == SizeBy.Width)
             {
-                scaleOnRatio1 = new Vector3((float)p, (float)p * ((float)textureHolder.height / (float)textureHolder.width), 1);
+                scaleOnRatio1 = new Vector3(p, p * ((float)textureHolder.height / (float)textureHolder.width), 1);
             }
             else if (sizeBy == SizeBy.Height)
             {
-                scaleOnRatio1 = new Vector3((float)p * ((float)textureHolder.width / (float)textureHolder.height), (float)p, 1);
+                scaleOnRatio1 = new Vector3(p * ((float)textureHolder.width / (float)textureHolder.height), p, 1);
             }
         }
         SetScale();
