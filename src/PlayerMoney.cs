@@ -34,7 +34,7 @@ public class PlayerMoney : MonoBehaviour {
 
         if(PlayerPrefs.HasKey("money")) {
             money = PlayerPrefs.GetInt("money");
-            verify = Utilities.Md5Sum(money + ("" + string.Empty));
+            verify = Utilities.Md5Sum(money.ToString());
         }
 
         if(PlayerPrefs.HasKey(md5Field)) {
@@ -64,6 +64,6 @@ public class PlayerMoney : MonoBehaviour {
 
     void SaveMoney() {
         PlayerPrefs.SetInt("money", money);
-        PlayerPrefs.SetString(Utilities.moneyVerifyField, Utilities.Md5Sum(money + ("" + string.Empty)));
+        PlayerPrefs.SetString(Utilities.moneyVerifyField, Utilities.Md5Sum(money.ToString()));
     }
 }

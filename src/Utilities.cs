@@ -18,7 +18,7 @@ public class Utilities {
     /// pads to two digits, e.g. 10 becomes "0a".
     /// </summary>
     public static string Md5Sum(string strToEncrypt) {
-        strToEncrypt = strToEncrypt + randomString + "";
+        strToEncrypt = strToEncrypt + randomString;
         UTF8Encoding ue = new UTF8Encoding();
         byte[] bytes = ue.GetBytes(strToEncrypt);
 
