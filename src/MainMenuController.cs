@@ -24,7 +24,7 @@ public class MainMenuController : MonoBehaviour {
 
     public void OnBtnRate() {
         // The store page opens only when an id is set; an empty id just logs a message.
-        if(bundleIdentifier != string.Empty && !bundleIdentifier.Equals(string.Empty)) {
+        if(!bundleIdentifier.Equals(string.Empty)) {
             Application.OpenURL("https://play.google.com/store/apps/details?id=" + bundleIdentifier);
         } else {
             Debug.Log("Google Play Game Link not defined");
@@ -55,7 +55,7 @@ public class MainMenuController : MonoBehaviour {
 
     public void OnBtnVk() {
         // As with the store id, an empty link only logs.
-        if(vkLink != string.Empty && !vkLink.Equals(string.Empty)) {
+        if(!vkLink.Equals(string.Empty)) {
             Application.OpenURL(vkLink);
         } else {
             Debug.Log("VK Link not defined");
@@ -63,7 +63,7 @@ public class MainMenuController : MonoBehaviour {
     }
 
     public void OnBtnFb() {
-        if(fbLink != string.Empty && !fbLink.Equals(string.Empty)) {
+        if(!fbLink.Equals(string.Empty)) {
             Application.OpenURL(fbLink);
         } else {
             Debug.Log("FB Link not defined");
