@@ -9,7 +9,6 @@ public class GameCarList : MonoBehaviour
 
     void Start()
     {
-        Transform carListT = this.transform;
         int i = 0;
 
         if (PlayerPrefs.HasKey("playerCar"))
@@ -19,8 +18,8 @@ public class GameCarList : MonoBehaviour
 
         InitGO();
 
-        carList = new Transform[carListT.childCount];
-        foreach (Transform car in carListT)
+        carList = new Transform[transform.childCount];
+        foreach (Transform car in transform)
         {
             carList[i++] = car;
             if (i - 1 != currentCar)
