@@ -6,7 +6,7 @@ using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using Xunit;
 
-// Start-up, logo, menus, level select, previews and the ads through them (J1-3, 5-7, 11, 22, 27).
+// Start-up, logo, menus, level select, previews and the ads through them.
 public class FlowTests : SceneTest
 {
     static void Loads(string level)
