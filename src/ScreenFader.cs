@@ -11,13 +11,13 @@ public class ScreenFader : MonoBehaviour {
     /// Both colours are white and differ only in alpha, so the image fades between transparent and
     /// opaque.
     /// </summary>
-    private Color32 colorWhite = new Color32(255, 255, 255, 0);
-    private Color32 colorBlack = new Color32(255, 255, 255, 255);
+    private Color32 colorTransparent = new Color32(255, 255, 255, 0);
+    private Color32 colorOpaque = new Color32(255, 255, 255, 255);
     bool up = true;
 
     void Awake() {
         image = GetComponent<Image>();
-        image.color = colorWhite;
+        image.color = colorTransparent;
         Invoke("ShowLogo", showLogoDelay);
     }    
 
@@ -27,9 +27,9 @@ public class ScreenFader : MonoBehaviour {
 
     void Update() {
         if(up) {
-            image.color = Color.Lerp(image.color, colorBlack, fadeSpeed * Time.deltaTime);
+            image.color = Color.Lerp(image.color, colorOpaque, fadeSpeed * Time.deltaTime);
         } else {
-            image.color = Color.Lerp(image.color, colorWhite, fadeSpeed * Time.deltaTime);
+            image.color = Color.Lerp(image.color, colorTransparent, fadeSpeed * Time.deltaTime);
 
             // Loads only during fade-out, once alpha is nearly zero and a name is set.
             if(image.color.a <= 0.01f && nextLevelName != null && !nextLevelName.Equals(string.Empty)) {
