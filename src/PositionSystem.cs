@@ -45,7 +45,7 @@ public class PositionSystem : MonoBehaviour {
     }
 
 	void Update () {
-        //Update itnerval in 0.5 second
+        //Update interval is 0.5 second
         calcPosTime -= Time.deltaTime;
 
         if(calcPosTime < 0f) {
